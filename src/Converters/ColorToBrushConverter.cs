@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Data;
+using System.Windows.Media;
+using System.Globalization;
+
+namespace Elrivik.Converters
+{
+    public class ColorToBrushConverter : IValueConverter
+    {
+        #region IValueConverter Members
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Null gives a brush with the default Color, all channels zero.
+            if (value == null)
+                return new SolidColorBrush();
+            else
+            {
+                // Accepts anything ColorConverter parses, such as "Red" or "#FF0000"; any other
+                // text throws.
+                Color clrZ = (Color)ColorConverter.ConvertFromString(value.ToString());
+                return new SolidColorBrush(clrZ);
+            }
+
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+
+            if (value == null)
+                return value;
+            else
+            {
+                Color clrZ = (Color)ColorConverter.ConvertFromString(value.ToString());
+                return new SolidColorBrush(clrZ);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Data;
+
+namespace Elrivik.Converters
+{
+    public class HeightConverter : IValueConverter
+    {
+        /// <summary>
+        /// A non-double value becomes 0. Otherwise the value is rounded to an int and then divided
+        /// by 2.5, for example 250.4 gives 250 and then 100.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            double? heigth = value as double?;
+            int heijt = System.Convert.ToInt32(heigth);
+            return heijt / 2.5;
+
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
