@@ -64,7 +64,7 @@ namespace Elrivik {
    .Settings.Default.IsActivated = licenseHelper.IsActivated;
         Elrivik
    .Properties
-   .Settings.Default.IsActivated = licenseHelper.HasActivation;
+   .Settings.Default.HasActivation = licenseHelper.HasActivation;
         Elrivik
    .Properties
    .Settings.Default.Save();

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using GalaSoft.MvvmLight;
 using System.IO;
 using System.ComponentModel;
-using Elrivik.Resources;
 
 namespace Elrivik.Model
 {

@@ -1,7 +1,4 @@
 namespace Elrivik.View {
-    using Controllers;
-    using Data;
-    using Languages;
     using System;
     using System.Diagnostics;
     using System.Windows;
@@ -9,7 +6,6 @@ namespace Elrivik.View {
     using System.Windows.Forms;
     using System.Windows.Input;
     using System.Windows.Threading;
-    using Telerik.Windows;
     using Telerik.Windows.Controls;
 
     public partial class LectureView : System.Windows.Controls.UserControl {

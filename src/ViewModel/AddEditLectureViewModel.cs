@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 using System.Collections.Specialized;
 using Elrivik.Model;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Input;
 using System.Windows;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Elrivik.Model;
 using System.Windows.Input;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

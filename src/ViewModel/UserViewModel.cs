@@ -8,7 +8,7 @@ using System.Xml;
 using System.Xml.Serialization;
 
 using Microsoft.Win32;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using System.IO;
 

@@ -1,0 +1,8 @@
+using GalaSoft.MvvmLight;
+
+namespace Elrivik.ViewModel
+{
+    public class PlayLectureViewModel : ViewModelBase
+    {
+    }
+}
