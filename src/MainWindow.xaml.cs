@@ -70,8 +70,9 @@ namespace Elrivik {
    .Settings.Default.Save();
       }
       else {
-        // When the check fails, the application is asked to shut down.
+        // When the check fails, the application is asked to shut down, and nothing else starts.
         Application.Current.Shutdown();
+        return;
       }
       // Send License Info
       GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<string>("LicInfo");   
