@@ -34,7 +34,8 @@ namespace Elrivik {
       // Closing the main window cleans up every view model held by the locator.
       this.Closing += (s, e) => ViewModelLocator.Cleanup();
 
-      // Every string message reaches OpenWindow, which acts only on "Call UserSettings".
+      // Every string message reaches OpenWindow, which acts only on "Call UserSettings" and
+      // "Call AboutWindow".
       GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<string>(this, OpenWindow);
 
       // The program language is set to English on every start, replacing whatever value was
@@ -97,7 +98,8 @@ namespace Elrivik {
     }
 
     /// <summary>
-    /// Handles string messages from the messenger and ignores any other text.
+    /// Handles "Call UserSettings" and "Call AboutWindow" from the messenger and ignores any other
+    /// text.
     /// </summary>
     private void OpenWindow(string message) {
       switch (message) {
@@ -108,9 +110,27 @@ namespace Elrivik {
           };
           userWindow.ShowDialog();
           break;
+        case "Call AboutWindow":
+          MainViewModel main = ViewModelLocator.MainStatic;
+          string about = main.Licence + "\nLicence owner: " + main.LicenceOwner +
+            "\nActivated: " + main.IsActivated + "\nHas activation: " + main.HasActivation;
+          new InfoWindow(main.Welcome, about) { Owner = this, Title = "About" }.ShowDialog();
+          break;
         default:
           break;
       }
+    }
+
+    private void btnHome_Click(object sender, RoutedEventArgs e) {
+      GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<string>("GoHome");
+    }
+
+    private void btnMyLectures_Click(object sender, RoutedEventArgs e) {
+      GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<string>("GoToMyLectures");
+    }
+
+    private void btnOnlineLectures_Click(object sender, RoutedEventArgs e) {
+      VisualStateManager.GoToState(mainGridControl, "Onine", false);
     }
 
     private void btnMyNewLecture_Click(object sender, RoutedEventArgs e) {
