@@ -1,4 +1,5 @@
 using System.Windows;
+using Elrivik.ViewModel;
 
 namespace Elrivik.View
 {
@@ -10,6 +11,24 @@ namespace Elrivik.View
         public UserWindow()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Save writes user.xml, then the window closes.
+        /// </summary>
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            ((UserViewModel)DataContext).SaveCommand.Execute(null);
+            Close();
+        }
+
+        /// <summary>
+        /// Cancel reloads the saved profile, then the window closes.
+        /// </summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            ((UserViewModel)DataContext).CancelCommand.Execute(null);
+            Close();
         }
     }
 }
