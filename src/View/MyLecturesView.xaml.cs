@@ -43,12 +43,12 @@ namespace Elrivik.View
 
         private void btnSave_Copy_Click(object sender, RoutedEventArgs e)
         {
-
+            VisualStateManager.GoToState(this, "BaseState", false);
         }
 
         private void btnCancel_Copy_Click(object sender, RoutedEventArgs e)
         {
-
+            VisualStateManager.GoToState(this, "BaseState", false);
         }
 
         private void MenuItem_Click(object sender, RoutedEventArgs e)
@@ -78,12 +78,12 @@ namespace Elrivik.View
 
         private void btnCancel_Copy1_Click(object sender, RoutedEventArgs e)
         {
-
+            VisualStateManager.GoToState(this, "BaseState", false);
         }
 
         private void btnSave_Copy1_Click(object sender, RoutedEventArgs e)
         {
-
+            VisualStateManager.GoToState(this, "BaseState", false);
         }
 
         private void ListBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -104,6 +104,11 @@ namespace Elrivik.View
             }
             catch (Exception)
             {
+            }
+            var viewModel = DataContext as Elrivik.ViewModel.MyLecturesViewModel;
+            if (!e.Handled && viewModel != null && viewModel.PlayLectureCommand.CanExecute(null))
+            {
+                viewModel.PlayLectureCommand.Execute(null);
             }
         }
     }
