@@ -15,6 +15,7 @@ namespace Elrivik.ViewModel {
     static UserViewModel _user;
     static MyLecturesViewModel _MyLecture;
     static PlayLectureViewModel _playLectureViewModel;
+    static AddEditLectureViewModel _addEditLectureViewModel;
 
 
     /// <summary>
@@ -23,12 +24,13 @@ namespace Elrivik.ViewModel {
     public ViewModelLocator() {
 
 
-      // A new locator creates all four view models up front. The Create methods do nothing when an
+      // A new locator creates all the view models up front. The Create methods do nothing when an
       // instance already exists, so later locators reuse the same ones.
       CreateMain();
       CreateUser();
       CreateMyLecture();
       CreatePlayLectureViewModel();
+      CreateAddEditLectureViewModel();
     }
 
     /// <summary>
@@ -166,6 +168,37 @@ namespace Elrivik.ViewModel {
         _playLectureViewModel = new PlayLectureViewModel();
       }
     }  
+
+    /// <summary>
+    /// The lecture editor's view model, in the same lazy single-instance pattern.
+    /// </summary>
+    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic",
+        Justification = "This non-static member is needed for data binding purposes.")]
+    public static AddEditLectureViewModel AddEditLectureViewModelStatic {
+      get {
+        if ( _addEditLectureViewModel == null ) {
+          CreateAddEditLectureViewModel();
+        }
+        return _addEditLectureViewModel;
+      }
+    }
+
+    public AddEditLectureViewModel AddEditLectureViewModel {
+      get {
+        return AddEditLectureViewModelStatic;
+      }
+    }
+
+    public static void ClearAddEditLectureViewModel() {
+      _addEditLectureViewModel.Cleanup();
+      _addEditLectureViewModel = null;
+    }
+
+    public static void CreateAddEditLectureViewModel() {
+      if ( _addEditLectureViewModel == null ) {
+        _addEditLectureViewModel = new AddEditLectureViewModel();
+      }
+    }
   
     
 
@@ -179,6 +212,7 @@ namespace Elrivik.ViewModel {
       ClearUser();
       ClearMyLecture();
       ClearPlayLectureViewModel();
+      ClearAddEditLectureViewModel();
     }
   }
 }
