@@ -224,7 +224,7 @@ namespace Elrivik.Model
                         if (!entriesnames.Contains(e2.FileName))
                         {
                             entriesnames.Add(e2.FileName);
-                            e2.ExtractWithPassword(foldername, "ZIP_PASSWORD_PLACEHOLDER");
+                            e2.ExtractWithPassword(foldername, "PACKAGE_PASSWORD_PLACEHOLDER");
                         }
                     }
                         
@@ -335,7 +335,7 @@ namespace Elrivik.Model
                         // stream stays empty and Deserialize throws.
                         if (e.FileName == "index.dsb")
                         {
-                            e.ExtractWithPassword(ms, "ZIP_PASSWORD_PLACEHOLDER");
+                            e.ExtractWithPassword(ms, "PACKAGE_PASSWORD_PLACEHOLDER");
                             break;
                         }
 
