@@ -1645,7 +1645,7 @@ namespace Elrivik.ViewModel
                             }
                             else
                             {
-                                this.IsDirty = false;
+                                this.Lecture = this._rep.Lecture;
                             }
                         }
                         else
@@ -1878,7 +1878,19 @@ namespace Elrivik.ViewModel
         public Lecture Lecture
         {
             get { return _lecture; }
-            set { _lecture = value; RaisePropertyChanged("Lecture"); }
+            set
+            {
+                _lecture = value;
+                // A loaded lecture holds copies of the title font and the binding; the editor's
+                // lists hold other instances, so the lecture is pointed at the matching list items.
+                if (_lecture.TitleFont != null)
+                    _lecture.TitleFont = _availableFonts.FirstOrDefault(f => f.FontFamily == _lecture.TitleFont.FontFamily) ?? _lecture.TitleFont;
+                if (_lecture.BookBinding != null)
+                    _lecture.BookBinding = _bookBindings.FirstOrDefault(b => b.DisplayName == _lecture.BookBinding.DisplayName) ?? _lecture.BookBinding;
+                RaisePropertyChanged("Lecture");
+                // Details reads the lecture's schedule, so it changes with the lecture.
+                RaisePropertyChanged("Details");
+            }
         }
 
         private LectureItem lectureItem;
