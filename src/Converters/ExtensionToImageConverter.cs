@@ -18,7 +18,8 @@ namespace Elrivik.Converters
             
             // The checks run in a fixed order: a youtube link first, then a web prefix, then the
             // file extension. Because of this order, a link is never looked up on disk.
-            string putanja = value as string;
+            // A file whose path is not chosen yet (null) is taken as an empty path.
+            string putanja = value as string ?? string.Empty;
 
 
             // This test is case-sensitive and matches "youtube" anywhere in the string, so it wins
