@@ -175,12 +175,12 @@ namespace Telerik.Windows.Controls.DragDrop
         /// <summary>
         /// Asks the element under the mouse whether it takes the drop, and tells the source.
         /// </summary>
-        static bool Query(object sender, DragEventArgs e, DragStatus possible, DragStatus impossible)
+        static void Query(object sender, DragEventArgs e, DragStatus possible, DragStatus impossible)
         {
             var options = e.Data.GetData(typeof(DragDropOptions)) as DragDropOptions;
             if (options == null)
             {
-                return false;
+                return;
             }
             options.Destination = (FrameworkElement)sender;
             options.Status = DragStatus.DropQuery;
@@ -194,7 +194,6 @@ namespace Telerik.Windows.Controls.DragDrop
             options.Source.RaiseEvent(new DragDropEventArgs(DragInfoEvent, options));
             e.Effects = query.QueryResult == true ? DragDropEffects.Move : DragDropEffects.None;
             e.Handled = true;
-            return query.QueryResult == true;
         }
 
         static void OnDragOver(object sender, DragEventArgs e)
