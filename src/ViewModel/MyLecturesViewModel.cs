@@ -390,6 +390,11 @@ namespace Elrivik.ViewModel
                 TempLectureName = MyLecture == null ? null : MyLecture.LectureName;
                 IsAddingLecture = true;
             }
+            else
+            {
+                CancelLectureExecute();
+                TempLectureName = null;
+            }
             Messenger.Default.Send<string>("FocusLectureName");
         }
 
@@ -438,13 +443,14 @@ namespace Elrivik.ViewModel
         {
             MyLecture.LectureName = TempLectureName;
             if (IsAddingLecture)
-            {
                 SelectedLibrary.MyLectures.Add(MyLecture);
+            SaveRegistar();
+            RaisePropertyChanged("FilteredLectures");
+            if (IsAddingLecture)
+            {
                 IsAddingLecture = false;
                 SelectedLecture = MyLecture;
             }
-            SaveRegistar();
-            RaisePropertyChanged("FilteredLectures");
         }
 
         private void CancelLectureExecute()
@@ -468,8 +474,8 @@ namespace Elrivik.ViewModel
 
         private void OpenLectureExecute()
         {
-            Messenger.Default.Send<string, AddEditLectureViewModel>(SelectedLecture.LecturePath);
             Messenger.Default.Send<string>("GoToEditorFromMyLectures");
+            Messenger.Default.Send<string, AddEditLectureViewModel>(SelectedLecture.LecturePath);
         }
 
         private void PlayLectureExecute()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using Elrivik.Model;
 using Elrivik.ViewModel;
@@ -105,6 +106,25 @@ namespace Elrivik.Tests
         }
 
         [Fact]
+        public void SavedNewLectureIsListedBeforeItIsSelected()
+        {
+            var vm = new MyLecturesViewModel(_file);
+            vm.NewLibraryCommand.Execute(null);
+            SaveLibrary(vm, "Mathematics");
+            vm.MyLecture = Lecture("Fractions", "a.dsb");
+            vm.IsAddingLecture = true;
+            vm.TempLectureName = "Fractions 1";
+            var raised = new List<string>();
+            vm.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+
+            vm.SaveLectureCommand.Execute(null);
+
+            Assert.Equal(new[] { "FilteredLectures", "SelectedLecture" }, raised.Where(n => n != "IsAddingLecture"));
+            Assert.Same(vm.SelectedLecture, Assert.Single(vm.FilteredLectures));
+            Assert.Equal("Fractions 1", vm.SelectedLecture.LectureName);
+        }
+
+        [Fact]
         public void OpenAndPlaySendThePathAndTheScreenMessage()
         {
             var vm = new MyLecturesViewModel(_file);
@@ -136,7 +156,7 @@ namespace Elrivik.Tests
                 Messenger.Default.Unregister(screen);
             }
 
-            Assert.Equal(new[] { "/lectures/fractions.dsb", "GoToEditorFromMyLectures", "GoToPlayerFromMyLectures" }, toEditor);
+            Assert.Equal(new[] { "GoToEditorFromMyLectures", "/lectures/fractions.dsb", "GoToPlayerFromMyLectures" }, toEditor);
             Assert.Equal(new[] { "GoToEditorFromMyLectures", "/lectures/fractions.dsb", "GoToPlayerFromMyLectures" }, toPlayer);
             Assert.Equal(new[] { "GoToEditorFromMyLectures", "GoToPlayerFromMyLectures" }, toScreen);
         }
