@@ -266,6 +266,14 @@ namespace Elrivik.Model
                     {
                         lecture.LectureImagePath = "";
                     }
+                    if (lecture.PublisherLogoPath != null)
+                    {
+                        lecture.PublisherLogoPath = System.IO.Path.Combine(foldername, System.IO.Path.GetFileName(lecture.PublisherLogoPath));
+                    }
+                    else
+                    {
+                        lecture.PublisherLogoPath = "";
+                    }
 
                     // Author is used without a null check, so a lecture with no author ends in the
                     // outer catch.

@@ -460,6 +460,7 @@ namespace Elrivik.ViewModel
                 try
                 {
                     lec.LectureImagePath = Path.Combine(Path.GetDirectoryName(fajl.FileName), Path.GetFileName(lec.LectureImagePath));
+                    lec.PublisherLogoPath = Path.Combine(Path.GetDirectoryName(fajl.FileName), Path.GetFileName(lec.PublisherLogoPath));
                         lec.Author.ImagePath = Path.Combine(Path.GetDirectoryName(fajl.FileName), Path.GetFileName(lec.Author.ImagePath));
                     foreach (TTableDetail d in lec.TTdetails)
                     {
