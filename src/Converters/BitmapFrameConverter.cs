@@ -35,16 +35,18 @@ namespace Elrivik.Converters
                 {
                     BitmapImage bitmap = new BitmapImage();
                     bitmap.BeginInit();
-                    bitmap.StreamSource = new FileStream(path, FileMode.Open, FileAccess.Read);
-                    // Both sizes are truncated to int, so 64.9 becomes 64. Zero leaves that axis
-                    // unscaled, and setting only one of the two keeps the aspect ratio.
-                    bitmap.DecodePixelWidth = (int)_decodePixelWidth;
-                    bitmap.DecodePixelHeight = (int)_decodePixelHeight;
-                    // OnLoad reads the whole stream during EndInit. That is why the stream can be
-                    // disposed right after it.
-                    bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                    bitmap.EndInit();
-                    bitmap.StreamSource.Dispose();
+                    using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
+                    {
+                        bitmap.StreamSource = stream;
+                        // Both sizes are truncated to int, so 64.9 becomes 64. Zero leaves that
+                        // axis unscaled, and setting only one of the two keeps the aspect ratio.
+                        bitmap.DecodePixelWidth = (int)_decodePixelWidth;
+                        bitmap.DecodePixelHeight = (int)_decodePixelHeight;
+                        // OnLoad reads the whole stream during EndInit. That is why the stream can
+                        // be disposed right after it, and it is disposed when EndInit throws too.
+                        bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                        bitmap.EndInit();
+                    }
                     return bitmap;
                 }
                 catch(Exception)

@@ -31,8 +31,10 @@ namespace Elrivik.Converters
                 return value;
             else
             {
+                // The brush's text is its colour, such as "#FFFF0000", and the source takes the
+                // Color.
                 Color clrZ = (Color)ColorConverter.ConvertFromString(value.ToString());
-                return new SolidColorBrush(clrZ);
+                return clrZ;
             }
         }
 

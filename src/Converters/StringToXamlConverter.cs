@@ -57,14 +57,15 @@ namespace Elrivik.Converters
                 FlowDocument document = new FlowDocument();
                 TextRange range = new TextRange(document.ContentStart, document.ContentEnd);
 
+                // The edited XAML goes back to the source as RTF, the form Convert reads.
                 using (Stream stream = new MemoryStream(Encoding.Default.GetBytes(text)))
                 {
-                    range.Load(stream, DataFormats.Rtf);
+                    range.Load(stream, DataFormats.Xaml);
                 }
-                using (MemoryStream ms = new MemoryStream()) // xaml
+                using (MemoryStream ms = new MemoryStream()) // rtf
                 {
-                    range.Save(ms, System.Windows.DataFormats.Xaml);
-                    value = System.Text.Encoding.Default.GetString(ms.ToArray()); // potom vraca xaml
+                    range.Save(ms, System.Windows.DataFormats.Rtf);
+                    value = System.Text.Encoding.Default.GetString(ms.ToArray());
                 }
             }
             return value;

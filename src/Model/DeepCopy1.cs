@@ -52,11 +52,13 @@ namespace Elrivik.Model
                 try
                 {
                 
-                // Needs a public parameterless constructor. On failure a message box is shown and
-                // null takes this object's place.
-                object toret = Activator.CreateInstance(obj.GetType());
+                // A type without a public parameterless constructor is created without running a
+                // constructor. On failure a message box is shown and null takes this object's place.
+                object toret = type.GetConstructor(Type.EmptyTypes) != null
+                    ? Activator.CreateInstance(type)
+                    : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
                 // Private fields declared in base classes are not returned, so they keep whatever
-                // the constructor set.
+                // the constructor set, or their defaults where none ran.
                 System.Reflection.FieldInfo[] fields = type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 foreach (var field in fields)
                 {

@@ -470,7 +470,13 @@ namespace Elrivik.Model
             }
             set
             {
+                // The change handler follows the collection, so items added to a replaced list
+                // still mark the lecture dirty and rebuild the split.
+                if (lectureItems != null)
+                    lectureItems.CollectionChanged -= LectureItems_CollectionChanged;
                 lectureItems = value;
+                if (lectureItems != null)
+                    lectureItems.CollectionChanged += LectureItems_CollectionChanged;
                 // The split is rebuilt from Page before notifying. Bindings that then re-read the
                 // left and right getters get a position-based split instead.
                 GetLectureItemsByNumber();
@@ -732,8 +738,8 @@ namespace Elrivik.Model
             author = new Author();
             LectureItems = new ObservableCollection<LectureItem>();
 
-            // Everything in this block, including the CollectionChanged hookup, author data,
-            // binding, font and colour, runs only when the settings file exists.
+            // Everything in this block, author data, binding, font and colour, runs only when the
+            // settings file exists; the LectureItems setter above has hooked CollectionChanged.
             if (File.Exists(localapppath))
             {
                 User u = new User();
@@ -753,8 +759,6 @@ namespace Elrivik.Model
                     System.Windows.Forms.MessageBox.Show("Can't load user settings file");
                 }
 
-                LectureItems.CollectionChanged += LectureItems_CollectionChanged;
-              
                 // Every new lecture with a settings file starts with the classic binding.
                 _bookBinding = new BookBinding("Classic Binding",false,"","","");
                 this.Author.Salutation = u.Salutation;

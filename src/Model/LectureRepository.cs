@@ -237,8 +237,8 @@ namespace Elrivik.Model
                     using (TextReader dsbReader =
                         new StreamReader(dsbfile))
                     {
-                        // A parse error is only reported. Processing then continues with the
-                        // lecture field as it was before this load.
+                        // A parse error is reported and the load returns null, so no earlier
+                        // lecture is taken for this one.
                         try
                         {
                             lecture = (Lecture)deserializer.Deserialize(dsbReader);
@@ -248,6 +248,8 @@ namespace Elrivik.Model
                         catch (Exception)
                         {
                             MessageBox.Show("Can't load lecture file!");
+                            lecture = null;
+                            return null;
                         }
                     }
 

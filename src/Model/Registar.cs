@@ -75,13 +75,14 @@ namespace Elrivik.Model
 
 
         /// <summary>
-        /// MemberwiseClone copies fields shallowly, so the clone shares the Libraries collection
-        /// with the original. GetFields() without flags lists public fields only, and only those
-        /// holding a Registar are replaced by a recursive clone.
+        /// MemberwiseClone copies fields shallowly, so the clone gets a Libraries collection of its
+        /// own, holding the same libraries. GetFields() without flags lists public fields only, and
+        /// only those holding a Registar are replaced by a recursive clone.
         /// </summary>
         public Registar DeepClone()
         {
             Registar newClone = (Registar) this.MemberwiseClone();
+            newClone._libraries = new ObservableCollection<Library>(_libraries);
             System.Type type = newClone.GetType();
             FieldInfo[] fields = type.GetFields();
             foreach (var field in fields)

@@ -30,9 +30,13 @@ namespace Elrivik.View
             // Must be the same instance the gauge needles bind to.
             val = this.Resources["boundValue"] as BoundValue;
 
-            timer = new DispatcherTimer();
-            timer.Interval = TimeSpan.FromSeconds(1);
-            timer.Tick += timer_Tick;
+            // One timer serves every start, so no second timer ticks after a Reset.
+            if (timer == null)
+            {
+                timer = new DispatcherTimer();
+                timer.Interval = TimeSpan.FromSeconds(1);
+                timer.Tick += timer_Tick;
+            }
             timer.Start();
 
             btnstop.IsEnabled = true;
@@ -67,13 +71,14 @@ namespace Elrivik.View
 
         private void btnReset_Click(object sender, RoutedEventArgs e)
         {
-            // Reset before the first start does nothing.
+            // Reset before the first start does nothing. Afterwards the buttons are as at the
+            // first start: Start enabled, Stop disabled until the timer runs again.
             if (timer != null)
             {
                 timer.Stop();
                 btnstart.IsEnabled = true;
                 btnstart.Content = "Start";
-                btnstop.IsEnabled = true;
+                btnstop.IsEnabled = false;
                 btnstop.Content = "Stop";
 
                 val.NumValue = 0;
@@ -102,7 +107,7 @@ namespace Elrivik.View
                 var bounds = screens[1].Bounds;
                 var size = bounds.Size;
 
-                var bitmap = new System.Drawing.Bitmap(size.Width, size.Height);
+                using (var bitmap = new System.Drawing.Bitmap(size.Width, size.Height))
                 using (var screenGraphics = Graphics.FromImage(bitmap))
                 {
                     // Bounds are in virtual-screen coordinates, so X can be negative when the

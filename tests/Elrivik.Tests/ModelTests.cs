@@ -44,5 +44,18 @@ namespace Elrivik.Tests
             Assert.Equal(error, registar["RegistarName"]);
             Assert.Equal(error, registar.Error);
         }
+
+        [Fact]
+        public void DeepCloneKeepsItsOwnLibraries()
+        {
+            var registar = new Registar();
+            registar.Libraries.Add(new Library { LibraryName = "Mathematics" });
+
+            var clone = registar.DeepClone();
+            clone.Libraries.Add(new Library { LibraryName = "Physics" });
+
+            Assert.Equal("Mathematics", Assert.Single(registar.Libraries).LibraryName);
+            Assert.Equal(2, clone.Libraries.Count);
+        }
     }
 }
