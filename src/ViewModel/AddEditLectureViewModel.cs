@@ -344,6 +344,7 @@ namespace Elrivik.ViewModel
         }
         private void EditLectureItemExecute()
         {
+            IsAddingLectureItem = false;
             LectureItem = SelectedLectureItem;
             TempName = LectureItem.Name;
             TempDescription = LectureItem.Description;
@@ -383,7 +384,7 @@ namespace Elrivik.ViewModel
                 IsAddingLectureItem = false;
                 if (Lecture.LectureItems.Count > 0)
                 {
-                    this.selectedLectureItem = Lecture.LectureItems[Lecture.LectureItems.Count - 1];
+                    this.SelectedLectureItem = Lecture.LectureItems[Lecture.LectureItems.Count - 1];
                 }
             }
             Lecture.GetLectureItemsByNumber();
@@ -505,17 +506,14 @@ namespace Elrivik.ViewModel
                         }
                         catch (Exception) { }
                     
+                    InfoWindow wnd2 = new InfoWindow("Saving", "Lecture saved");
+                    wnd2.ShowDialog();
                 }
                 catch (Exception ex)
                 {
                     ErrorWindow err = new ErrorWindow("Error !", "Sorry, Can't unpack file");
                     err.ShowDialog();
                     MessageBox.Show(ex.ToString());
-                }
-                finally
-                {
-                    InfoWindow wnd2 = new InfoWindow("Saving", "Lecture saved");
-                    wnd2.ShowDialog();
                 }
             }
         }
@@ -663,7 +661,7 @@ namespace Elrivik.ViewModel
         private void ChooseAssociatedExecute()
         {
             Microsoft.Win32.OpenFileDialog ofd = new Microsoft.Win32.OpenFileDialog();
-            ofd.Filter = "All Files |*.*|Picture Files|*.jpg;*.jpeg;*.wmf;*.gif;*.tiff;*.bmp;*.png|Movie Files |*.avi;*.wmv;*.mov;*.mpeg;*.mp4;*.flv;*.3gp;*.mkv|Audio Files |*.wma;*.mp3;*.mid;*.midi;*.kar*.wav;*.ogg|Office Files|*.doc;*.docx;*.xls;*.xlsx;*.ppt;*.pptx|Acrobat Reader Files|*.pdf";
+            ofd.Filter = "All Files |*.*|Picture Files|*.jpg;*.jpeg;*.wmf;*.gif;*.tiff;*.bmp;*.png|Movie Files |*.avi;*.wmv;*.mov;*.mpeg;*.mp4;*.flv;*.3gp;*.mkv|Audio Files |*.wma;*.mp3;*.mid;*.midi;*.kar;*.wav;*.ogg|Office Files|*.doc;*.docx;*.xls;*.xlsx;*.ppt;*.pptx|Acrobat Reader Files|*.pdf";
             ofd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             if (ofd.ShowDialog() == true)
             {
@@ -746,19 +744,16 @@ namespace Elrivik.ViewModel
                             serializer.Serialize(writer, this.Lecture);
                             writer.Close();
                         }
+                        DocumentName = fajl.FileName;
+                        InfoWindow wnd = new InfoWindow("Saving", "Lecture saved");
+                        wnd.ShowDialog();
+                        IsDirty = false;
                     }
                     catch (Exception ex)
                     {
                         ErrorWindow err = new ErrorWindow("Error !", "Sorry, Can't save file");
                         err.ShowDialog();
                         MessageBox.Show(ex.ToString());
-                    }
-                    finally
-                    {
-                        DocumentName = fajl.FileName;
-                        InfoWindow wnd = new InfoWindow("Saving", "Lecture saved");
-                        wnd.ShowDialog();
-                        IsDirty = false;
                     }
                 }
             }
@@ -772,18 +767,15 @@ namespace Elrivik.ViewModel
                         serializer.Serialize(writer, this.Lecture);
                         writer.Close();
                     }
+                    InfoWindow wnd = new InfoWindow("Saving", "Lecture saved");
+                    wnd.ShowDialog();
+                    IsDirty = false;
                 }
                 catch (Exception ex)
                 {
                     ErrorWindow err = new ErrorWindow("Error !", "Sorry, Can't save file");
                     err.ShowDialog();
                     MessageBox.Show(ex.ToString());
-                }
-                finally
-                {
-                    InfoWindow wnd = new InfoWindow("Saving", "Lecture saved");
-                    wnd.ShowDialog();
-                    IsDirty = false;
                 }
             }
         }
@@ -834,18 +826,15 @@ namespace Elrivik.ViewModel
                         serializer.Serialize(writer, this.Lecture);
                         writer.Close();
                     }
+                    DocumentName = fajl.FileName;
+                    InfoWindow wnd = new InfoWindow("Saving", "Lecture saved");
+                    wnd.ShowDialog();
                 }
                 catch (Exception ex)
                 {
                     ErrorWindow err = new ErrorWindow("Error !", "Sorry, Can't save file");
                     err.ShowDialog();
                     MessageBox.Show(ex.ToString());
-                }
-                finally
-                {
-                    DocumentName = fajl.FileName;
-                    InfoWindow wnd = new InfoWindow("Saving", "Lecture saved");
-                    wnd.ShowDialog();
                 }
             }
         }
@@ -971,17 +960,14 @@ namespace Elrivik.ViewModel
                                 serializer.Serialize(writer, this.Lecture);
                                 writer.Close();
                             }
+                            this.IsAdding = false; this.IsEditing = false; this.IsDirty = false;
+                            Messenger.Default.Send<string>("GoHome");
                         }
                         catch (Exception ex)
                         {
                             ErrorWindow err = new ErrorWindow("Error !", "Sorry, Can't save .dsb file");
                             err.ShowDialog();
                             MessageBox.Show(ex.ToString());
-                        }
-                        finally
-                        {
-                            this.IsAdding = false; this.IsEditing = false; this.IsDirty = false;
-                            Messenger.Default.Send<string>("GoHome");
                         }
                     }
                 }
@@ -1047,6 +1033,7 @@ namespace Elrivik.ViewModel
         }
         private void EditDetailExecute()
         {
+            IsAddingDetail = false;
             Detail = SelectedDetail;
             this.TempDetailMinute = Detail.Minute;
             this.TempDetailName = Detail.Name;
@@ -1230,6 +1217,7 @@ namespace Elrivik.ViewModel
         }
         private void EditFileExecute()
         {
+            IsAddingFile = false;
             TTFile = SelectedFile;
             this.TempTTFileComment = TTFile.Comment;
             this.TempTTFileCopyrightNotes = TTFile.CopyrightNotes;
@@ -1360,17 +1348,14 @@ namespace Elrivik.ViewModel
                                 serializer.Serialize(writer, this.Lecture);
                                 writer.Close();
                             }
+                            CreateNewLecture();
+                            this.IsDirty = false;
                         }
                         catch (Exception ex)
                         {
                             ErrorWindow err = new ErrorWindow("Error", "Can't save lecture file");
                             err.ShowDialog();
                             MessageBox.Show(ex.ToString());
-                        }
-                        finally
-                        {
-                            CreateNewLecture();
-                            this.IsDirty = false;
                         }
                     }
                 }
@@ -1418,17 +1403,14 @@ namespace Elrivik.ViewModel
                                 serializer.Serialize(writer, this.Lecture);
                                 writer.Close();
                             }
+                            EditLecture();
+                            this.IsDirty = false;
                         }
                         catch (Exception ex)
                         {
                             ErrorWindow err = new ErrorWindow("Error", "Can't save lecture file");
                             err.ShowDialog();
                             MessageBox.Show(ex.ToString());
-                        }
-                        finally
-                        {
-                            EditLecture();
-                            this.IsDirty = false;
                         }
                     }
                 }
@@ -1476,17 +1458,14 @@ namespace Elrivik.ViewModel
                                 serializer.Serialize(writer, this.Lecture);
                                 writer.Close();
                             }
+                            EditLecture(filenamefrommylectures);
+                            this.IsDirty = false;
                         }
                         catch (Exception ex)
                         {
                             ErrorWindow err = new ErrorWindow("Error", "Can't save lecture file");
                             err.ShowDialog();
                             MessageBox.Show(ex.ToString());
-                        }
-                        finally
-                        {
-                            EditLecture(filenamefrommylectures);
-                            this.IsDirty = false;
                         }
                     }
                 }
@@ -1723,6 +1702,7 @@ namespace Elrivik.ViewModel
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
+                throw;
             }
             try
             {
@@ -1822,6 +1802,10 @@ namespace Elrivik.ViewModel
                         {
                             if (File.Exists(ttfile.FilePath) && (!Fajlovi.Contains(ttfile.FilePath)))
                             {
+                                // Entries carry no folder: a packed file of the same name would be
+                                // overwritten by this one on unpacking.
+                                if (Fajlovi.Any(f => File.Exists(f) && Path.GetFileName(f) == ttfile.RelativeFilePath))
+                                    throw new IOException("Two attached files are named \"" + ttfile.RelativeFilePath + "\": rename one to pack them both.");
                                 if (ttfile.IsInternetLink)
                                 {
                                     ZipEntry wtf = new ZipEntry(System.IO.Path.GetFileName(ttfile.FilePath.Trim().ToString()));
@@ -1855,6 +1839,7 @@ namespace Elrivik.ViewModel
                 ErrorWindow err = new ErrorWindow("Error !", "Sorry, Can't pack file");
                 err.ShowDialog();
                 MessageBox.Show(ex.ToString());
+                throw;
             }
             finally
             {
@@ -1912,7 +1897,7 @@ namespace Elrivik.ViewModel
                 }
                 else
                 {
-                    IsDsbx = false;
+                    _isDsbx = false;
                 }
                 return _isDsbx;
             }

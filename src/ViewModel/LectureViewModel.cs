@@ -370,8 +370,8 @@ namespace Elrivik.ViewModel
 
                 private void DeleteDetailExecute()
                 {
-                    // Removes only the wrapper from Details; the TTableDetail stays in
-                    // Lecture.TTdetails.
+                    // Removes the step from the lecture as well as its wrapper from Details.
+                    _lecture.TTdetails.Remove(SelectedDetail.TTableDetail);
                     details.Remove(SelectedDetail);
                 }
             #endregion // DeleteDetailCommand

@@ -529,7 +529,7 @@ namespace Elrivik.ViewModel
         /// <summary>
         /// First writes the lecture XML to temp.dsb beside the package, then zips it. The lecture
         /// image, the author image and every attachment found on disk follow, in that order. A
-        /// failed XML write is only reported, and packing still goes on.
+        /// failed XML write is reported and nothing is packed.
         /// </summary>
         public void Pack(string putanja, string indexfile)
         {
@@ -550,6 +550,7 @@ namespace Elrivik.ViewModel
             catch (Exception eks)
             {
                 MessageBox.Show(eks.ToString());
+                return;
             }
 
             try
@@ -570,8 +571,8 @@ namespace Elrivik.ViewModel
 
                     int sourceBytes;
 
-                    // Entry names carry no folder, so files that share a name end up as entries
-                    // with the same name.
+                    // Entry names carry no folder, so two attachments that share a name in different
+                    // folders stop the packing below instead of overwriting each other on unpacking.
                     freshEntry = new ZipEntry(System.IO.Path.GetFileName(indexfile));
 
                     zipOutputStream.PutNextEntry(freshEntry);
@@ -636,6 +637,7 @@ namespace Elrivik.ViewModel
 
 
                     byte[] filebuffer = new byte[4096];
+                    Dictionary<string, string> packedFiles = new Dictionary<string, string>();
 
                     //dodaj sve files za zip
                     foreach (TTableDetail detail in Details)
@@ -646,6 +648,10 @@ namespace Elrivik.ViewModel
                             // links, are left out of the package without notice.
                             if (File.Exists(file.FilePath))
                             {
+                                string packedFile;
+                                if (packedFiles.TryGetValue(file.RelativeFilePath, out packedFile) && packedFile != file.FilePath)
+                                    throw new IOException("Two attached files are named \"" + file.RelativeFilePath + "\": rename one to pack them both.");
+                                packedFiles[file.RelativeFilePath] = file.FilePath;
                                 freshEntry = new ZipEntry(System.IO.Path.GetFileName(file.RelativeFilePath.Trim().ToString()));
                                 zipOutputStream.PutNextEntry(freshEntry);
 

@@ -432,8 +432,8 @@ namespace Elrivik.ViewModel {
 
 
         // An existing file is the saved profile, and its title font is copied into the bindable
-        // TitleFont.
-        _user = LoadfromUserSettingsXML(localapppath);
+        // TitleFont. A file that can't be read leaves a new profile with the default items.
+        _user = LoadfromUserSettingsXML(localapppath) ?? new User { LectureItems = SetDefaultLectureItems() };
         base.DisplayName = "User Settings";
 
         TitleFont = User.TitleFont;
@@ -603,16 +603,19 @@ namespace Elrivik.ViewModel {
 
     #region Cancel
     /// <summary>
-    /// Unsaved edits are dropped by reloading the file. If no file exists yet, the in-memory
-    /// changes stay.
+    /// Unsaved edits are dropped by reloading the file. If no file exists yet, or it can't be read,
+    /// the in-memory changes stay.
     /// </summary>
     private void CancelExecute() {
 
       // Check if User settings exists, if so Load it again, thus Results is fresh xml from User settings
       // if not, user never Saves settings, thus must do it idealy on previu stage. 
       if ( System.IO.File.Exists(localapppath) == true ) {
-        _user = LoadfromUserSettingsXML(localapppath);
+        _user = LoadfromUserSettingsXML(localapppath) ?? _user;
         base.DisplayName = "User Settings";
+        TitleFont = User.TitleFont;
+        // Every binding reads the swapped profile.
+        RaisePropertyChanged(string.Empty);
       }
 
     }
@@ -628,10 +631,12 @@ namespace Elrivik.ViewModel {
     /// saved.
     /// </summary>
     private void SaveExecute() {
+      User.TitleFont = TitleFont;
       SaveToUserXML(User);
       if ( System.IO.File.Exists(localapppath) == true ) {
-        _user = LoadfromUserSettingsXML(localapppath);
+        _user = LoadfromUserSettingsXML(localapppath) ?? _user;
         base.DisplayName = "User Settings";
+        RaisePropertyChanged(string.Empty);
       }
     }
 
@@ -708,6 +713,7 @@ namespace Elrivik.ViewModel {
     }
 
     private void EditLectureItemExecute() {
+      IsAddingLectureItem = false;
       LectureItem = SelectedLectureItem;
       TempName = LectureItem.Name;
       TempDescription = LectureItem.Description;
@@ -739,7 +745,7 @@ namespace Elrivik.ViewModel {
         _user.LectureItems.Add(LectureItem);
         IsAddingLectureItem = false;
         if ( _user.LectureItems.Count > 0 ) {
-          selectedLectureItem = _user.LectureItems[_user.LectureItems.Count - 1];
+          SelectedLectureItem = _user.LectureItems[_user.LectureItems.Count - 1];
         }
       }
     }
