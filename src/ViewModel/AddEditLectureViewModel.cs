@@ -1802,8 +1802,8 @@ namespace Elrivik.ViewModel
                         {
                             if (File.Exists(ttfile.FilePath) && (!Fajlovi.Contains(ttfile.FilePath)))
                             {
-                                // Entries carry no folder: a packed file of the same name would be
-                                // overwritten by this one on unpacking.
+                                // Entries carry no folder: beside a packed file of the same name,
+                                // this one would be lost on unpacking.
                                 if (Fajlovi.Any(f => File.Exists(f) && Path.GetFileName(f) == ttfile.RelativeFilePath))
                                     throw new IOException("Two attached files are named \"" + ttfile.RelativeFilePath + "\": rename one to pack them both.");
                                 if (ttfile.IsInternetLink)

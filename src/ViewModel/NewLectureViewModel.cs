@@ -572,7 +572,7 @@ namespace Elrivik.ViewModel
                     int sourceBytes;
 
                     // Entry names carry no folder, so two attachments that share a name in different
-                    // folders stop the packing below instead of overwriting each other on unpacking.
+                    // folders stop the packing below, since one of them would be lost on unpacking.
                     freshEntry = new ZipEntry(System.IO.Path.GetFileName(indexfile));
 
                     zipOutputStream.PutNextEntry(freshEntry);
