@@ -91,13 +91,11 @@ namespace Elrivik.Model
 
                 if (ext == ".dsb")
                 {
-                    Lecture tempLecture = LoadFromDsb(filename);
-                    return tempLecture;
+                    return LoadFromDsb(filename);
                 }
                 else if (ext == ".dsbx")
                 {
-                    Lecture tempLecture = LoadFromDsbx(filename);
-                    return tempLecture;
+                    return LoadFromDsbx(filename);
                 }
                 else
                 {
@@ -128,13 +126,11 @@ namespace Elrivik.Model
 
                 if (ext == ".dsb")
                 {
-                    Lecture tempLecture = LoadFromDsb(filename);
-                    return tempLecture;
+                    return LoadFromDsb(filename);
                 }
                 else if (ext == ".dsbx")
                 {
-                    Lecture tempLecture = LoadFromDsbxforMylecture(filename);
-                    return tempLecture;
+                    return LoadFromDsbxforMylecture(filename);
                 }
                 else
                 {
@@ -199,7 +195,7 @@ namespace Elrivik.Model
                 {
                     System.IO.Directory.CreateDirectory(System.IO.Path.Combine(tempfolder, foldername));
                 }
-                foldername = System.IO.Path.Combine(new string[] {(System.IO.Path.Combine(tempfolder, foldername))});
+                foldername = System.IO.Path.Combine(tempfolder, foldername);
 
                 try
                 {
@@ -308,7 +304,7 @@ namespace Elrivik.Model
                             }
                             else
                             {
-                                ((TTFile)ttf).FilePath = "";
+                                ttf.FilePath = "";
                             }
 
                         }
