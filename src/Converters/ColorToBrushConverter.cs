@@ -18,8 +18,8 @@ namespace Elrivik.Converters
             {
                 // Accepts anything ColorConverter parses, such as "Red" or "#FF0000"; any other
                 // text throws.
-                Color clrZ = (Color)ColorConverter.ConvertFromString(value.ToString());
-                return new SolidColorBrush(clrZ);
+                Color color = (Color)ColorConverter.ConvertFromString(value.ToString());
+                return new SolidColorBrush(color);
             }
 
         }
@@ -33,8 +33,8 @@ namespace Elrivik.Converters
             {
                 // The brush's text is its colour, such as "#FFFF0000", and the source takes the
                 // Color.
-                Color clrZ = (Color)ColorConverter.ConvertFromString(value.ToString());
-                return clrZ;
+                Color color = (Color)ColorConverter.ConvertFromString(value.ToString());
+                return color;
             }
         }
 

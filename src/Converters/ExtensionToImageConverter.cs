@@ -33,8 +33,8 @@ namespace Elrivik.Converters
 
                 if (putanja.Length > 4)
                 {
-                    string zaposlenje = putanja.Substring(0, 4).ToLower();
-                    if (zaposlenje.Contains("http") || zaposlenje.Contains("www."))
+                    string prefiks = putanja.Substring(0, 4).ToLower();
+                    if (prefiks.Contains("http") || prefiks.Contains("www."))
                     {
                         return new BitmapImage(new Uri(@"\Images\internet.png", UriKind.Relative));
                     }

@@ -11,9 +11,9 @@ namespace Elrivik.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            double? heigth = value as double?;
-            int heijt = System.Convert.ToInt32(heigth);
-            return heijt / 2.5;
+            double? height = value as double?;
+            int roundedHeight = System.Convert.ToInt32(height);
+            return roundedHeight / 2.5;
 
         }
 

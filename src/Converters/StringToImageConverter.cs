@@ -22,7 +22,7 @@ namespace Elrivik.Converters
                 {
                     // Surrounding spaces are trimmed. Both relative and absolute paths or URIs are
                     // accepted.
-                    Uri uri = new Uri(@s.ToString().Trim(), UriKind.RelativeOrAbsolute);
+                    Uri uri = new Uri(s.Trim(), UriKind.RelativeOrAbsolute);
                    
                     BitmapFrame src = BitmapFrame.Create(uri);
 

@@ -15,8 +15,8 @@ namespace Elrivik.Converters
         {
            // value must be a Visibility. Visible maps to Hidden, which keeps its layout space;
            // Hidden and Collapsed both map to Visible.
-           Visibility x = (Visibility)value;
-            if( x == Visibility.Visible)
+           Visibility visibility = (Visibility)value;
+            if( visibility == Visibility.Visible)
                 return Visibility.Hidden;
 
             return Visibility.Visible ;
