@@ -86,10 +86,10 @@ namespace Elrivik {
       if (!exists) {
         System.IO.Directory.CreateDirectory(appdatafolderlocal);
       }
-      string s = System.IO.Path.Combine(appdatafolderlocal, "user.xml");
+      string userFile = System.IO.Path.Combine(appdatafolderlocal, "user.xml");
 
       // A missing user.xml marks a first run, and only then is the profile window shown modally.
-      if ( System.IO.File.Exists(s) ) {
+      if ( System.IO.File.Exists(userFile) ) {
         return;
       }
       UserWindow userWindow = new UserWindow {
@@ -152,7 +152,7 @@ namespace Elrivik {
     /// </summary>
     private void CommandBinding_Executed(object sender, ExecutedRoutedEventArgs e) {
       try {
-        string dir = System.IO.Path.GetDirectoryName((Assembly.GetExecutingAssembly().Location));
+        string dir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         string chmFile = System.IO.Path.Combine(dir, "HELP-dsb.chm");
         Process.Start(chmFile);
       }
@@ -164,7 +164,7 @@ namespace Elrivik {
 
     private void btnHelp_Click(object sender, RoutedEventArgs e) {
       try {
-        string dir = System.IO.Path.GetDirectoryName((Assembly.GetExecutingAssembly().Location));
+        string dir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         string chmFile = System.IO.Path.Combine(dir, "HELP-dsb.chm");
         Process.Start(chmFile);
       }
@@ -179,7 +179,7 @@ namespace Elrivik {
     /// </summary>
     private void btnDSBTools_Click(object sender, RoutedEventArgs e) {
       try {
-        string dir = System.IO.Path.GetDirectoryName((Assembly.GetExecutingAssembly().Location));
+        string dir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         string toolsFile = System.IO.Path.Combine(dir, "pointofix.exe");
         Process.Start(toolsFile);
       }

@@ -94,7 +94,7 @@ namespace Elrivik.View
 
                 try
                 {
-                    string strFilePath = this.txtfilename.Text.ToString();
+                    string strFilePath = this.txtfilename.Text;
                     // Process.Start opens the file in the program registered for its type.
                     System.Diagnostics.Process.Start(strFilePath);
 
@@ -123,7 +123,7 @@ namespace Elrivik.View
                 try
                 {
 
-                    string strFilePath = this.txtfilename1.Text.ToString();
+                    string strFilePath = this.txtfilename1.Text;
                     System.Diagnostics.Process.Start(strFilePath);
 
                 }
@@ -147,7 +147,7 @@ namespace Elrivik.View
             {
 
                 // There is no empty check here, so an empty path also ends in the error dialog.
-                string strFilePath = this.txtfilename.Text.ToString();
+                string strFilePath = this.txtfilename.Text;
                 System.Diagnostics.Process.Start(strFilePath);
 
             }
@@ -168,7 +168,7 @@ namespace Elrivik.View
 
             try
             {
-                string strFilePath = this.txtfilename1.Text.ToString();
+                string strFilePath = this.txtfilename1.Text;
                 System.Diagnostics.Process.Start(strFilePath);
 
             }

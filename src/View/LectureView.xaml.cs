@@ -92,8 +92,7 @@ namespace Elrivik.View {
             // any failure shows the error dialog.
             if (txtfilename.Text.ToString() != string.Empty) {
                 try {
-                    string application = this.txtfilename.Text.ToString();
-                    Process.Start(application);
+                    Process.Start(this.txtfilename.Text);
                 } catch (Exception ex) {
                     ErrorWindow EW = new ErrorWindow("Error !", "Sorry, Can't find specified file!");
                     EW.ShowDialog();
@@ -109,8 +108,7 @@ namespace Elrivik.View {
             // Opens whatever txtfilename holds, not the double-clicked list item.
             if (txtfilename.Text.ToString() != string.Empty) {
                 try {
-                    string application = this.txtfilename.Text.ToString();
-                    Process.Start(application);
+                    Process.Start(this.txtfilename.Text);
                 } catch (Exception ex) {
                     ErrorWindow EW = new ErrorWindow("Error !", "Sorry, Can't find specified file!");
                     EW.ShowDialog();

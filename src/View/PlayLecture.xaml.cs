@@ -49,7 +49,7 @@ namespace Elrivik.View
             val.NumValue += 1;
             // Scales seconds to minutes for the inner 0–60 scale; for example, 90 seconds gives
             // 1.5.
-            val.MinValue = (double)val.NumValue / 60;
+            val.MinValue = val.NumValue / 60;
         }
 
         private void btnstop_Click(object sender, RoutedEventArgs e)
@@ -91,10 +91,7 @@ namespace Elrivik.View
         private void btnListMonitors_Click(object sender, RoutedEventArgs e)
         {
 
-            Screen[] screen = Screen.AllScreens;
-
-
-            CaptureScreen(screen);
+            CaptureScreen(Screen.AllScreens);
 
         }
 
@@ -132,10 +129,8 @@ namespace Elrivik.View
             timer_AutoCapture.Tick += timer_AutoCapture_Tick;
             timer_AutoCapture.Start();
 
-            Screen[] screen = Screen.AllScreens;
-
             // Captures right away instead of waiting a second for the first tick.
-            CaptureScreen(screen);
+            CaptureScreen(Screen.AllScreens);
 
             btnToggleAutoCapture.Content = "Off";
         }
@@ -143,8 +138,7 @@ namespace Elrivik.View
         void timer_AutoCapture_Tick(object sender, EventArgs e)
         {
             // Re-reads the monitor list each tick so attached or removed displays are picked up.
-            Screen[] screen = Screen.AllScreens;
-            CaptureScreen(screen);
+            CaptureScreen(Screen.AllScreens);
         }
 
         private void btnToggleAutoCapture_Unchecked(object sender, RoutedEventArgs e)
