@@ -537,8 +537,7 @@ namespace Elrivik.ViewModel
 
         private void EmptyLogoExecute()
         {
-            Elrivik.Model.Lecture l = Lecture;
-            l.PublisherLogoPath = "";
+            this.Lecture.PublisherLogoPath = "";
         }
 
         private ICommand _emptyImageCommand;
@@ -559,8 +558,7 @@ namespace Elrivik.ViewModel
         }
         private void EmptyImageExecute()
         {
-            Elrivik.Model.Lecture l = Lecture;
-            l.LectureImagePath = "";
+            this.Lecture.LectureImagePath = "";
         }
 
         private ICommand _loadImageCommand;
@@ -590,7 +588,7 @@ namespace Elrivik.ViewModel
             {
                 try
                 {
-                    this.Lecture.LectureImagePath = dlg.FileName.ToString();
+                    this.Lecture.LectureImagePath = dlg.FileName;
                 }
                 catch (Exception)
                 {
@@ -627,7 +625,7 @@ namespace Elrivik.ViewModel
             {
                 try
                 {
-                    this.Lecture.PublisherLogoPath = dlg.FileName.ToString();
+                    this.Lecture.PublisherLogoPath = dlg.FileName;
                 }
                 catch (Exception)
                 {
@@ -676,7 +674,7 @@ namespace Elrivik.ViewModel
                 {
                     try
                     {
-                        this.TTFile.FilePath = ofd.FileName.ToString();
+                        this.TTFile.FilePath = ofd.FileName;
                         this.IsDirty = true;
                     }
                     catch (Exception)
@@ -1556,7 +1554,7 @@ namespace Elrivik.ViewModel
 
             if (dlg.ShowDialog() == true)
             {
-                this.DocumentName = dlg.FileName.ToString();
+                this.DocumentName = dlg.FileName;
                 IsEditing = true;
                 IsAdding = false;
                 using (BackgroundWorker worker = new BackgroundWorker())
@@ -1564,7 +1562,7 @@ namespace Elrivik.ViewModel
                     worker.DoWork += new DoWorkEventHandler(worker_DoWork);
                     worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
                     IsBusy = true;
-                    worker.RunWorkerAsync(dlg.FileName.ToString());
+                    worker.RunWorkerAsync(dlg.FileName);
                 }
             }
         }
@@ -1688,12 +1686,11 @@ namespace Elrivik.ViewModel
         {
             Collection<string> Fajlovi = new Collection<string>();
             string fileIndex = Path.Combine(Path.GetDirectoryName(putanja), "temp.dsb");
-            string path = fileIndex;
             XmlSerializer serializer;
             try
             {
                 serializer = new XmlSerializer(this.Lecture.GetType());
-                using (StreamWriter writer = new StreamWriter(path))
+                using (StreamWriter writer = new StreamWriter(fileIndex))
                 {
                     serializer.Serialize(writer, this.Lecture);
                     writer.Close();
@@ -1706,8 +1703,7 @@ namespace Elrivik.ViewModel
             }
             try
             {
-                string putanja2 = putanja;
-                using (ZipOutputStream stream = new ZipOutputStream(File.Create(putanja2)))
+                using (ZipOutputStream stream = new ZipOutputStream(File.Create(putanja)))
                 {
                     stream.SetLevel(9);
                     stream.Password = "PACKAGE_PASSWORD_PLACEHOLDER";
@@ -1717,8 +1713,8 @@ namespace Elrivik.ViewModel
                     {
                         Fajlovi.Add(indexfile);
 
-                        ZipEntry entryFalse = new ZipEntry(System.IO.Path.GetFileName(indexfile));
-                        stream.PutNextEntry(entryFalse);
+                        ZipEntry entryIndex = new ZipEntry(System.IO.Path.GetFileName(indexfile));
+                        stream.PutNextEntry(entryIndex);
                         using (FileStream fs = File.OpenRead(fileIndex))
                         {
                             int count;
@@ -1808,15 +1804,15 @@ namespace Elrivik.ViewModel
                                     throw new IOException("Two attached files are named \"" + ttfile.RelativeFilePath + "\": rename one to pack them both.");
                                 if (ttfile.IsInternetLink)
                                 {
-                                    ZipEntry wtf = new ZipEntry(System.IO.Path.GetFileName(ttfile.FilePath.Trim().ToString()));
-                                    stream.PutNextEntry(wtf);
+                                    ZipEntry entryAttachedFile = new ZipEntry(System.IO.Path.GetFileName(ttfile.FilePath.Trim()));
+                                    stream.PutNextEntry(entryAttachedFile);
                                 }
                                 else if (!ttfile.IsInternetLink)
                                 {
-                                    ZipEntry wtf = new ZipEntry(System.IO.Path.GetFileName(ttfile.RelativeFilePath.Trim().ToString()));
-                                    stream.PutNextEntry(wtf);
+                                    ZipEntry entryAttachedFile = new ZipEntry(System.IO.Path.GetFileName(ttfile.RelativeFilePath.Trim()));
+                                    stream.PutNextEntry(entryAttachedFile);
                                 }
-                                using (FileStream fs = File.OpenRead(ttfile.FilePath.Trim().ToString()))
+                                using (FileStream fs = File.OpenRead(ttfile.FilePath.Trim()))
                                 {
                                     int count;
                                     do

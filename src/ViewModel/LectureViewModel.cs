@@ -261,9 +261,9 @@ namespace Elrivik.ViewModel
                 // Steps are wrapped in file order, so index n in Details matches index n in
                 // TTdetails.
                 details = new ObservableCollection<TTDetailViewModel>();
-                foreach (TTableDetail i in Lecture.TTdetails)
+                foreach (TTableDetail detail in Lecture.TTdetails)
                 {
-                    details.Add(new TTDetailViewModel(i));
+                    details.Add(new TTDetailViewModel(detail));
                 }
                 // GetDefaultView returns the view WPF shares for this collection, so a list bound
                 // to Details moves this view's current item.

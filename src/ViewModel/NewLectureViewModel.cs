@@ -555,9 +555,7 @@ namespace Elrivik.ViewModel
 
             try
             {
-                string outputPathAndFile = putanja;
-
-                using (ZipOutputStream zipOutputStream = new ZipOutputStream(File.Create(outputPathAndFile)))
+                using (ZipOutputStream zipOutputStream = new ZipOutputStream(File.Create(putanja)))
                 {
                     zipOutputStream.SetLevel(9);
                     // SharpZipLib encrypts entries added after Password is set, so it must be set
@@ -652,10 +650,10 @@ namespace Elrivik.ViewModel
                                 if (packedFiles.TryGetValue(file.RelativeFilePath, out packedFile) && packedFile != file.FilePath)
                                     throw new IOException("Two attached files are named \"" + file.RelativeFilePath + "\": rename one to pack them both.");
                                 packedFiles[file.RelativeFilePath] = file.FilePath;
-                                freshEntry = new ZipEntry(System.IO.Path.GetFileName(file.RelativeFilePath.Trim().ToString()));
+                                freshEntry = new ZipEntry(System.IO.Path.GetFileName(file.RelativeFilePath.Trim()));
                                 zipOutputStream.PutNextEntry(freshEntry);
 
-                                using (System.IO.FileStream sourceStream = File.OpenRead(file.FilePath.Trim().ToString()))
+                                using (System.IO.FileStream sourceStream = File.OpenRead(file.FilePath.Trim()))
                                 {
                                     do
                                     {

@@ -471,7 +471,7 @@ namespace Elrivik.ViewModel {
       // names.
       for ( int i = 0; i < 9; i++ ) {
         LectureItem item = new LectureItem();
-        item.Name = Items[i].ToString();
+        item.Name = Items[i];
         _newUserLectureItems.Add(item);
       }
       return _newUserLectureItems;
