@@ -888,9 +888,9 @@ namespace Elrivik.ViewModel
                 {
                     pathToUserFolderDocuments = fajl.FileName;
 
-                    string putanja22 = Path.Combine(Path.GetDirectoryName(pathToUserFolderDocuments), "index.dsb");
+                    string indexfile = Path.Combine(Path.GetDirectoryName(pathToUserFolderDocuments), "index.dsb");
 
-                    this.Pack(pathToUserFolderDocuments, putanja22);
+                    this.Pack(pathToUserFolderDocuments, indexfile);
 
                     InfoWindow infSP = new InfoWindow("Info - Saving .dsbx file", "Package File saved!");
                     infSP.ShowDialog();
